@@ -68,6 +68,7 @@ namespace SyreRex
         private bool _isStartButtonToggled;
         private bool _belnonixAddinStarted;
         private static ISettingsService _settings;
+        private WordSaveHandler _wordSaveHandler;
         
         #endregion
 
@@ -227,9 +228,9 @@ namespace SyreRex
                     }
                 }
 
-                // A new WordSaveHandler is made on every call, so the unsubscribe branch detaches
-                // from a different instance than the one the handlers were attached to.
-                var tData = new WordSaveHandler(WordApplication.Application);
+                // One WordSaveHandler is kept, so the unsubscribe branch detaches from the instance
+                // the handlers were attached to.
+                var tData = _wordSaveHandler ?? (_wordSaveHandler = new WordSaveHandler(WordApplication.Application));
 
                 // Every handler is attached here and detached in the else branch; adding a handler
                 // to only one branch leaves it firing after stop, or attaches it twice on restart.

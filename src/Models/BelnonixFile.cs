@@ -306,7 +306,7 @@ namespace SyreRex.Models
 
         public bool IsValidName(string filepath)
         {
-            return FileService.IsValidFileName(Path.GetDirectoryName(filepath), FileName);
+            return FileService.IsValidFileName(Path.GetDirectoryName(filepath), ToString());
         }
 
         void Select()

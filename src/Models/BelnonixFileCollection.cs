@@ -297,8 +297,24 @@ namespace SyreRex.Models
 
 
         #region Open Files
+        /// <summary>
+        /// Allows work on the given files, all linked files when none are given, once no program
+        /// has them open: running programs are stopped only when the user agrees.
+        /// </summary>
         public bool HandleOpenFiles(IEnumerable<BelnonixFile> files = null)
         {
+            List<ApplicationData> runningApplications = FindRunningApplications(files ?? CalculationFiles);
+            if (runningApplications.Count == 0)
+            {
+                return true;
+            }
+
+            if (!QueryForAutomaticClosingApplications(runningApplications))
+            {
+                return false;
+            }
+
+            runningApplications.ForEach(a => a.Stop());
             return true;
         }
 		public bool ContainsTemporaryFiles => CalculationFiles.Any(f => f.Temporary);

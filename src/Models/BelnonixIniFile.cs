@@ -37,9 +37,12 @@ namespace SyreRex.Models
             WritePrivateProfileString("Algemeen", "Onderdeel", title, inifilepath);
         }
 
+        /// <summary>
+        /// The add-in's temporary folder, where unsaved documents keep their calculation files.
+        /// </summary>
         private string GetWorkingPath()
         {
-            return null;
+            return Services.FileService.GetTempPathWordAddIn();
         }
     }
 }

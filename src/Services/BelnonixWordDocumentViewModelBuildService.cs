@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using SyreRex.ExceptionHandling;
 using SyreRex.Models;
 using SyreRex.Services.VersionFixes;
 using DocVariable = Microsoft.Office.Interop.Word.Variable;

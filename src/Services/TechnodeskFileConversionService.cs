@@ -21,11 +21,11 @@ namespace SyreRex.Services
 
         public void Convert()
         {          
-            IEnumerable<Bookmark> technodeskBookmarks = GetBookmarks(HasTechnodeskPrefix);
+            List<Bookmark> technodeskBookmarks = GetBookmarks(HasTechnodeskPrefix).ToList();
             Document doc = _belnonixWordDocument.Document;
 
-            // The bookmark sequence is filtered lazily from the live collection; deleting
-            // bookmarks inside this loop changes what is being enumerated.
+            // The legacy bookmarks are listed first, so deleting them inside this loop leaves the
+            // list being enumerated unchanged.
             foreach(Bookmark b in technodeskBookmarks)
             {
 

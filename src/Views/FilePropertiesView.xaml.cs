@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using SyreRex.Models;
 
 namespace SyreRex.Views
 {
@@ -13,6 +15,14 @@ namespace SyreRex.Views
         public FilePropertiesView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Lets the user point the file at its new location when it was moved.
+        /// </summary>
+        private void Browse(object sender, RoutedEventArgs e)
+        {
+            (DataContext as FilePropertiesViewModel)?.OpenFileDialog();
         }
     }
 }

@@ -1,0 +1,7 @@
+namespace SyreRex.Interfaces
+{
+    public interface IIdData
+    {
+        int Id { get; set; }
+    }
+}

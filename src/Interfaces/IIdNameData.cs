@@ -1,0 +1,7 @@
+namespace SyreRex.Interfaces
+{
+    public interface IIdNameData : IIdData
+    {
+        string Name { get; set; }
+    }
+}
