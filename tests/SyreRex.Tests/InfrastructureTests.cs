@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Office.Interop.Word;
+using SyreRex.Commands;
+using SyreRex.Infrastructural;
+using Xunit;
+
+namespace SyreRex.Tests
+{
+    public class InfrastructureTests
+    {
+        [Fact]
+        public void DelegateCommandSwallowsTheActionsExceptionAndFollowsItsPredicate()
+        {
+            var command = new DelegateCommand(_ => throw new InvalidOperationException(), p => (bool)p);
+
+            command.Execute(null);
+            Assert.True(command.CanExecute(true));
+            Assert.False(command.CanExecute(false));
+            Assert.True(new DelegateCommand(_ => { }).CanExecute(null));
+        }
+
+        [Fact]
+        public void UserSaveRaisesOneUiSaveAfterTheSaveAndASaveInsideItRaisesAfterSave()
+        {
+            var word = new Application();
+            Document document = word.Documents.Add();
+            document.Saved = false;
+            var handler = new WordSaveHandler(word);
+            var raised = new List<string>();
+            handler.AfterUiSaveEvent += (doc, isClosed) =>
+            {
+                raised.Add($"ui saved={doc.Saved} closed={isClosed}");
+                doc.Save();
+            };
+            handler.AfterSaveEvent += (doc, isClosed) => raised.Add($"code saved={doc.Saved} closed={isClosed}");
+
+            document.Save();
+
+            Assert.Equal(new[] { "ui saved=True closed=False", "code saved=True closed=False" }, raised);
+        }
+    }
+}
