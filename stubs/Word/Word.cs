@@ -159,8 +159,6 @@ namespace Microsoft.Office.Interop.Word
 
         public int End { get; set; }
 
-        public string Text => _document.Text.Substring(Start, End - Start);
-
         /// <summary>Kept on this range only: the stand-in does no formatting.</summary>
         public object Style { get; set; }
 
@@ -187,13 +185,9 @@ namespace Microsoft.Office.Interop.Word
 
         public void InsertParagraphBefore() => InsertBefore("\r");
 
-        /// <summary>Replaces the range with the file's text, and the range then holds that text.</summary>
+        /// <summary>Puts the file's text in at the start of the range, which grows to hold it.</summary>
         public void InsertFile(string FileName, object Range, object ConfirmConversions, object Link, object Attachment)
         {
-            if (End > Start)
-            {
-                Delete(null, null);
-            }
             InsertBefore(File.ReadAllText(FileName));
         }
 
