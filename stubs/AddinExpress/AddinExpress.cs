@@ -170,6 +170,10 @@ namespace AddinExpress.MSO
         /// <summary>What Office does when the user clicks the button: a toggle button flips Pressed first.</summary>
         public void Click()
         {
+            if (!Enabled)
+            {
+                return;
+            }
             if (ToggleButton)
             {
                 Pressed = !Pressed;
