@@ -5,7 +5,8 @@ namespace SyreRex.Infrastructural
 {
     /// <summary>
     /// Word has no after-save event. This handler takes the save over from Word's before-save event,
-    /// saves the document itself and raises its after-save event once the save has finished:
+    /// saves the document itself (through Word's Save As dialog where Word asks a name; an automatic
+    /// save is left to Word) and raises its after-save event once the save has finished:
     /// AfterUiSaveEvent for a save the user made, AfterSaveEvent for a save made by code while one of
     /// these events is being handled, so such a save does not start the handler over.
     /// </summary>
@@ -28,7 +29,8 @@ namespace SyreRex.Infrastructural
         public event AfterSaveDelegate AfterSaveEvent;
 
         /// <summary>
-        /// Raised only where Word tells an automatic save apart, which its before-save event does not.
+        /// Raised for an automatic save (AutoRecover, or the recovery copy of a document closed
+        /// unsaved), which this handler neither cancels nor makes: Word makes it once this has run.
         /// </summary>
         public event AfterSaveDelegate AfterAutoSaveEvent;
 
@@ -40,19 +42,39 @@ namespace SyreRex.Infrastructural
                 return;
             }
 
+            if (doc.IsInAutosave)
+            {
+                AfterAutoSaveEvent?.Invoke(doc, IsClosed(doc));
+                return;
+            }
+
             cancel = true;
             bool byCode = _handling;
+            bool saved = true;
             _saving = true;
             try
             {
-                doc.Save();
+                // A save for which Word asks a name goes through its Save As dialog: -1 is OK.
+                if (saveAsUI)
+                {
+                    saved = _application.Dialogs[WdWordDialog.wdDialogFileSaveAs].Show() == -1;
+                }
+                else
+                {
+                    doc.Save();
+                }
             }
             finally
             {
                 _saving = false;
             }
 
-            bool isClosed = !_application.Documents.OfType<Document>().Contains(doc);
+            if (!saved)
+            {
+                return;
+            }
+
+            bool isClosed = IsClosed(doc);
             _handling = true;
             try
             {
@@ -63,5 +85,7 @@ namespace SyreRex.Infrastructural
                 _handling = byCode;
             }
         }
+
+        bool IsClosed(Document doc) => !_application.Documents.OfType<Document>().Contains(doc);
     }
 }

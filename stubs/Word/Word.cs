@@ -1,8 +1,10 @@
 // Stand-in for Microsoft Word's interop assembly (Microsoft.Office.Interop.Word), which no package
 // registry serves. It holds each document in memory: its text, named bookmarks whose ranges follow
 // inserts and deletes, variables and a selection. InsertFile puts a file's text in as it is, and
-// Save() raises the application's before-save event and marks the document saved. No other Word
-// feature is here.
+// Save() raises the application's before-save event and marks the document saved. IsInAutosave is
+// false unless set, so that a test can make a save automatic. The Save As dialog has no window here:
+// its Show() does what OK does, saving the active document under its current name (raising the
+// before-save event as a save does), and returns -1. No other Word feature is here.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +13,8 @@ using System.Linq;
 namespace Microsoft.Office.Interop.Word
 {
     public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
+
+    public enum WdWordDialog { wdDialogFileSaveAs = 84 }
 
     public delegate void ApplicationEvents4_DocumentBeforeSaveEventHandler(Document Doc, ref bool SaveAsUI, ref bool Cancel);
 
@@ -29,6 +33,37 @@ namespace Microsoft.Office.Interop.Word
         public Selection Selection => ActiveDocument.Selection;
 
         public Application Application => (Application)this;
+
+        public Dialogs Dialogs => new Dialogs(ActiveDocument);
+    }
+
+    public class Dialogs
+    {
+        readonly Document _document;
+
+        internal Dialogs(Document document)
+        {
+            _document = document;
+        }
+
+        public Dialog this[WdWordDialog Type] => new Dialog(_document);
+    }
+
+    public class Dialog
+    {
+        readonly Document _document;
+
+        internal Dialog(Document document)
+        {
+            _document = document;
+        }
+
+        /// <summary>Does what OK does in Word's Save As dialog and returns -1.</summary>
+        public int Show()
+        {
+            _document.Save();
+            return -1;
+        }
     }
 
     public class Application : _Application
@@ -86,6 +121,8 @@ namespace Microsoft.Office.Interop.Word
         public string Path => System.IO.Path.GetDirectoryName(FullName);
 
         public bool Saved { get; set; } = true;
+
+        public bool IsInAutosave { get; set; }
 
         public Bookmarks Bookmarks { get; }
 

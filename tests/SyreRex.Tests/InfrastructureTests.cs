@@ -39,5 +39,27 @@ namespace SyreRex.Tests
 
             Assert.Equal(new[] { "ui saved=True closed=False", "code saved=True closed=False" }, raised);
         }
+
+        [Fact]
+        public void AutomaticSaveIsLeftToWordAndRaisesOnlyAfterAutoSave()
+        {
+            var word = new Application();
+            Document document = word.Documents.Add();
+            document.Saved = false;
+            document.IsInAutosave = true;
+            var handler = new WordSaveHandler(word);
+            var raised = new List<string>();
+            handler.AfterAutoSaveEvent += (doc, isClosed) => raised.Add("auto");
+            handler.AfterUiSaveEvent += (doc, isClosed) => raised.Add("ui");
+            handler.AfterSaveEvent += (doc, isClosed) => raised.Add("code");
+            bool cancelled = false;
+            word.DocumentBeforeSave += (Document doc, ref bool saveAsUI, ref bool cancel) => cancelled = cancel;
+
+            document.Save();
+
+            Assert.False(cancelled);
+            Assert.True(document.Saved);
+            Assert.Equal(new[] { "auto" }, raised);
+        }
     }
 }
