@@ -34,10 +34,8 @@ namespace SyreRex
 
         private void contectMenuClick(object sender, EventArgs e)
         {
-            // The chain through CurrentInstance, WordApplicationViewModel and
-            // ActiveDocumentViewModel is not null-checked, so opening the menu with no active
-            // document model throws here.
-            string activeDocumentVersion = " - Documentversie " + SyreRexModule.CurrentInstance.WordApplicationViewModel.ActiveDocumentViewModel.Version;
+            // An active document with no model gives an empty document version.
+            string activeDocumentVersion = " - Documentversie " + SyreRexModule.CurrentInstance.WordApplicationViewModel.ActiveDocumentViewModel?.Version;
             Window modifyConfiguration = new Window
             {
                 SizeToContent = SizeToContent.WidthAndHeight,

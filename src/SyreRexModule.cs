@@ -338,9 +338,13 @@ namespace SyreRex
 
         private void wsh_AfterUiSaveEvent(Document doc, bool isClosed)
         {
-            // Documents are matched by FullName; a document that is not tracked gives null and the
-            // next line throws.
+            // Documents are matched by FullName; a document that is not tracked has nothing to
+            // copy or update.
             var docViewModel = WordApplicationViewModel.WordDocumentViewModels.FirstOrDefault(d => d.Document.FullName == doc.FullName);
+            if (docViewModel == null)
+            {
+                return;
+            }
 
             if (docViewModel.ContainsTemporaryFiles)
             {

@@ -79,10 +79,12 @@ namespace SyreRex.Models
 
                     // The new bookmark name is derived from the new path and takes a duplicate of
                     // the old range. The old bookmark is deleted only after that, so its range is
-                    // still readable when copied.
+                    // still readable when copied. The Word bookmark is then made at that range
+                    // under the new name, as for a new file.
                     var t = new BelnonixBookmark(BelnonixBookmark.CreateValidBookMarkName(value), _belnonixFile.BelnonixBookmark.Range.Duplicate);
                     _belnonixFile.BelnonixBookmark.Bookmark.Delete();
                     _belnonixFile.BelnonixBookmark = t;
+                    GetWordApplicationViewModel().ActiveDocumentViewModel.BelnonixFiles.AddBookmark(_belnonixFile);
 
                     GetWordApplicationViewModel().ActiveDocumentViewModel.BelnonixFiles.UpdateVariable(_belnonixFile, vname);
 
