@@ -50,14 +50,17 @@ namespace SyreRex.Infrastructural
 
             cancel = true;
             bool byCode = _handling;
-            bool saved = true;
             _saving = true;
             try
             {
-                // A save for which Word asks a name goes through its Save As dialog: -1 is OK.
+                // A save for which Word asks a name goes through its Save As dialog; a cancelled
+                // dialog (anything but -1, OK) saved nothing and raises no event.
                 if (saveAsUI)
                 {
-                    saved = _application.Dialogs[WdWordDialog.wdDialogFileSaveAs].Show() == -1;
+                    if (_application.Dialogs[WdWordDialog.wdDialogFileSaveAs].Show() != -1)
+                    {
+                        return;
+                    }
                 }
                 else
                 {
@@ -67,11 +70,6 @@ namespace SyreRex.Infrastructural
             finally
             {
                 _saving = false;
-            }
-
-            if (!saved)
-            {
-                return;
             }
 
             bool isClosed = IsClosed(doc);
