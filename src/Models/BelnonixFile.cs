@@ -80,9 +80,10 @@ namespace SyreRex.Models
                     // The new bookmark name is derived from the new path and takes a duplicate of
                     // the old range. The old bookmark is deleted only after that, so its range is
                     // still readable when copied. The Word bookmark is then made at that range
-                    // under the new name, as for a new file.
-                    var t = new BelnonixBookmark(BelnonixBookmark.CreateValidBookMarkName(value), _belnonixFile.BelnonixBookmark.Range.Duplicate);
-                    _belnonixFile.BelnonixBookmark.Bookmark.Delete();
+                    // under the new name, as for a new file. A file without a Word bookmark or
+                    // range keeps none and only has its variable renamed.
+                    var t = new BelnonixBookmark(BelnonixBookmark.CreateValidBookMarkName(value), _belnonixFile.BelnonixBookmark.Range?.Duplicate);
+                    _belnonixFile.BelnonixBookmark.Bookmark?.Delete();
                     _belnonixFile.BelnonixBookmark = t;
                     GetWordApplicationViewModel().ActiveDocumentViewModel.BelnonixFiles.AddBookmark(_belnonixFile);
 
