@@ -42,7 +42,9 @@ namespace SyreRex.Services
                     // content stays in place.
                     BelnonixBookmark belnonixbookmark = new BelnonixBookmark(BelnonixBookmark.CreateValidBookMarkName(filename), b.Range.Duplicate);
                     BelnonixFile belnonixfile = BelnonixFile.Create(filename, belnonixbookmark);
-                    _belnonixWordDocument.BelnonixFiles.Add(belnonixfile,true);
+                    // A matching file that is no calculation file gives null and is not linked.
+                    if (belnonixfile != null)
+                        _belnonixWordDocument.BelnonixFiles.Add(belnonixfile,true);
                     if(belnonixfile?.BelnonixBookmark?.Bookmark != null)
                     {
                         // The legacy bookmark is deleted only when the new bookmark was really
