@@ -51,12 +51,13 @@ namespace SyreRex.Views
             if (_drag) return;
             _drag = true;
 
-            // Only the first dropped file is used; a drop without a "FileNameW" payload throws
-            // here.
-            string FileName = (e.Data.GetData("FileNameW") as string[]).First();
+            // Only the first dropped file is used; a drop without a "FileNameW" payload, such as
+            // text, gives no name and links nothing.
+            string FileName = (e.Data.GetData("FileNameW") as string[])?.FirstOrDefault();
 
             // Without an active document the drop is ignored but the outline is still hidden.
-            GetWordApplicationViewModel().ActiveDocumentViewModel?.AddFile(FileName);
+            if (FileName != null)
+                GetWordApplicationViewModel().ActiveDocumentViewModel?.AddFile(FileName);
 
             _drag = false;
             SetBackToOriginalBrushes();
