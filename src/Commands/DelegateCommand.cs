@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Input;
 
 namespace SyreRex.Commands
@@ -35,7 +36,8 @@ namespace SyreRex.Commands
         }
 
         /// <summary>
-        /// Any exception thrown by the action is swallowed, so a failing callback fails silently.
+        /// An exception thrown by the action is shown to the user, so a failing callback does not
+        /// fail silently.
         /// </summary>
         public void Execute(object parameter)
         {
@@ -43,9 +45,9 @@ namespace SyreRex.Commands
             {
                 execute(parameter);
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "Foutmelding", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
     }

@@ -10,11 +10,11 @@ namespace SyreRex.Tests
     public class InfrastructureTests
     {
         [Fact]
-        public void DelegateCommandSwallowsTheActionsExceptionAndFollowsItsPredicate()
+        public void DelegateCommandFollowsItsPredicate()
         {
+            // Execute shows a failing action's error in a WPF message box, which Mono cannot run.
             var command = new DelegateCommand(_ => throw new InvalidOperationException(), p => (bool)p);
 
-            command.Execute(null);
             Assert.True(command.CanExecute(true));
             Assert.False(command.CanExecute(false));
             Assert.True(new DelegateCommand(_ => { }).CanExecute(null));
