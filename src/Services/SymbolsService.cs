@@ -12,7 +12,7 @@ namespace SyreRex.Services
             // is the distinguishing field.
             var symbols = new List<SymbolData>
             {
-                new SymbolData(1, "alpha", "∝"),
+                new SymbolData(1, "alpha", "α"),
                 new SymbolData(2, "beta", "β"),
                 new SymbolData(2, "gamma", "γ"),
                 new SymbolData(2, "oneindig", "∞"),
@@ -24,7 +24,7 @@ namespace SyreRex.Services
                 new SymbolData(2, "sigma evenwijdig", "σ_''"),
                 new SymbolData(2, "kN/m1", "kN/m"),
                 new SymbolData(2, "kN/m2", "kN/m^2"),
-                new SymbolData(2, "N/mm2", "k/mm^2 ")
+                new SymbolData(2, "N/mm2", "N/mm^2")
             };
 
             // Sorted by name, so list position does not follow Id.

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using SyreRex.Commands;
 using SyreRex.Infrastructural;
+using SyreRex.Services;
 using Xunit;
 
 namespace SyreRex.Tests
@@ -18,6 +20,15 @@ namespace SyreRex.Tests
             Assert.True(command.CanExecute(true));
             Assert.False(command.CanExecute(false));
             Assert.True(new DelegateCommand(_ => { }).CanExecute(null));
+        }
+
+        [Fact]
+        public void SymbolsAreTheCharactersTheirNamesSay()
+        {
+            var symbols = SymbolsService.GetList().ToDictionary(s => s.Name, s => s.Symbol);
+
+            Assert.Equal("α", symbols["alpha"]);
+            Assert.Equal("N/mm^2", symbols["N/mm2"]);
         }
 
         [Fact]
