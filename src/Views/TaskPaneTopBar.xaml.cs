@@ -148,10 +148,12 @@ namespace SyreRex.Views
         private void comboBoxNieuwBerekening_DropDownClosed(object sender, System.EventArgs e)
         {
 
-            // Closing the list without choosing leaves SelectedValue null, and nothing starts.
+            // A choice is cleared once read, so closing the list without choosing leaves
+            // SelectedValue null, and nothing starts.
             ApplicationData request = (((sender as System.Windows.Controls.Primitives.Popup)?.TemplatedParent as ComboBox)?.SelectedValue as ApplicationData);
             if (request is null)
                 return;
+            comboBoxNieuwBerekening.SelectedItem = null;
 
             // Looks the program up again by extension instead of using the combo item, so the
             // current install state is checked.
