@@ -305,15 +305,16 @@ namespace SyreRex
         private void AdxWordEvents_DocumentBeforeClose(object sender, ADXHostBeforeActionEventArgs e)
         {
             // Only an unsaved document with temporary files prompts; the question is about the
-            // active document, which need not be the one in e.HostObject.
-            if (WordApplicationViewModel.ActiveDocumentViewModel?.Saved == false &&
-                WordApplicationViewModel.ActiveDocumentViewModel.ContainsTemporaryFiles)
+            // document in e.HostObject, which need not be the active one.
+            var closingDocumentViewModel = WordApplicationViewModel.WordDocumentViewModels.FirstOrDefault(d => d.Name == (e.HostObject as Document)?.FullName);
+            if (closingDocumentViewModel?.Saved == false &&
+                closingDocumentViewModel.ContainsTemporaryFiles)
             {
                 if (MessageBox.Show($"Wilt u de tijdelijk opgeslagen rekenbestanden uit de map " +
                                     $"{FileService.GetTempPathWordAddIn()} verwijderd hebben?", "Verwijderen tijdelijke bestanden", MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
                     DialogResult.Yes)
                 {
-                    WordApplicationViewModel.ActiveDocumentViewModel.DeleteTemporaryFiles();
+                    closingDocumentViewModel.DeleteTemporaryFiles();
                 }
             }
             // The view model for the closing document is removed before the count check, so
