@@ -24,24 +24,29 @@ namespace SyreRex.Services
                 // in the add-in temp folder.
                 var rtfoutputfilepath = FileService.CreateTemporaryRtfOutputFile(System.IO.Path.GetFileName(filepath));
                 var arguments = FileService.CreateRtfOutputArgument(filepath, rtfoutputfilepath);
-                Process p = Process.Start(application.FullPath, arguments);
-                p.EnableRaisingEvents = true;
-                p.Exited += P_Exited;
-                _inProcess = true;
-                while (_inProcess)
-                {                    
-                    p.Refresh();
-                    Thread.Sleep(10);
-                    if (p.HasExited)
-                    {
-                        _inProcess = false;
-                        // The output path is returned once the process exits, without checking
-                        // that the file was written.
-                        _rtfOutputFile = rtfoutputfilepath;                        
-                        return rtfoutputfilepath;
+                using (Process p = Process.Start(application.FullPath, arguments))
+                {
+                    p.EnableRaisingEvents = true;
+                    p.Exited += P_Exited;
+                    _inProcess = true;
+                    while (_inProcess)
+                    {                    
+                        p.Refresh();
+                        Thread.Sleep(10);
+                        if (p.HasExited)
+                        {
+                            _inProcess = false;
+                            // The output path is returned once the process exits, without checking
+                            // that the file was written.
+                            _rtfOutputFile = rtfoutputfilepath;                        
+                            return rtfoutputfilepath;
+                        }
                     }
                 }
-                return string.Empty;
+                // The Exited event can end the loop before HasExited is seen; the program has
+                // exited all the same.
+                _rtfOutputFile = rtfoutputfilepath;
+                return rtfoutputfilepath;
             }
             else
                 return string.Empty;
