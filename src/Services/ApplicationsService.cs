@@ -55,7 +55,8 @@ namespace SyreRex.Services
                 {
                     // On a parse failure XmlRoot keeps its previous value and the user gets a
                     // message box; no exception reaches the caller.
-                    XmlRoot = XElement.Load(new StreamReader(belnonixWin, Encoding.UTF8));
+                    using (var reader = new StreamReader(belnonixWin, Encoding.UTF8))
+                        XmlRoot = XElement.Load(reader);
                 }
                 catch (Exception ex)
                 {
