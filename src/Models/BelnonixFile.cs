@@ -309,7 +309,7 @@ namespace SyreRex.Models
 
         public bool IsValidName(string filepath)
         {
-            return FileService.IsValidFileName(Path.GetDirectoryName(filepath), ToString());
+            return FileService.IsValidFileName(Path.GetDirectoryName(filepath), Path.GetFileName(filepath));
         }
 
         void Select()
