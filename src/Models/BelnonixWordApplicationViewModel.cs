@@ -132,6 +132,7 @@ namespace SyreRex.Models
             documentToRemove.ForEach(d =>
             {
                 _wordDcumentViewModels.Remove(d);
+                Marshal.ReleaseComObject(d.Document);
             });
         }
 
