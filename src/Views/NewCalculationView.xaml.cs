@@ -11,8 +11,9 @@ namespace SyreRex.Views
         public NewCalculationView()
         {
             InitializeComponent();
-            // Puts the caret in the name box so the user can type the calculation name at once.
-            this.txtName.Focus();
+            // Puts the caret in the name box once the view is shown, so the user can type the
+            // calculation name at once.
+            Loaded += (sender, e) => this.txtName.Focus();
         }
     }
 }
