@@ -198,8 +198,8 @@ namespace SyreRex.Models
             {
                 if (_fileName != value)
                 {
-                    NotifyOfPropertyChange(nameof(FileName));
                     _fileName = value;
+                    NotifyOfPropertyChange(nameof(FileName));
                     // A name without an extension keeps the current one. For example, "beam" in
                     // "C:\p" with ".tw" gives "C:\p\beam.tw".
                     if (Path.HasExtension(_fileName))
@@ -243,8 +243,8 @@ namespace SyreRex.Models
             {
                 if (_fileFullPath != value)
                 {
-                    NotifyOfPropertyChange(nameof(FullPath));
                     _fileFullPath = value;
+                    NotifyOfPropertyChange(nameof(FullPath));
                     var directory = Directory;
                     _fileName = Path.GetFileNameWithoutExtension(_fileFullPath);
                     NotifyOfPropertyChange(nameof(FileName));
@@ -265,8 +265,8 @@ namespace SyreRex.Models
             {
                 if (_temporary != value)
                 {
-                    NotifyOfPropertyChange(nameof(Temporary));
                     _temporary = value;
+                    NotifyOfPropertyChange(nameof(Temporary));
                 }
             }
         }
@@ -283,8 +283,8 @@ namespace SyreRex.Models
             {
                 if (_belnonixBookmark != value)
                 {
-                    NotifyOfPropertyChange(nameof(BelnonixBookmark));
                     _belnonixBookmark = value;
+                    NotifyOfPropertyChange(nameof(BelnonixBookmark));
                 }
             }
         }
@@ -301,8 +301,8 @@ namespace SyreRex.Models
                         Select();
                     else
                         Unselect();
-                    NotifyOfPropertyChange(nameof(Selected));
                     _selected = value;
+                    NotifyOfPropertyChange(nameof(Selected));
                 }
             }
         }
