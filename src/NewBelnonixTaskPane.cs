@@ -20,7 +20,7 @@ namespace SyreRex
         {
             InitializeComponent();
             this.pictureBoxBelnonix.ContextMenu = new System.Windows.Forms.ContextMenu(
-                new System.Windows.Forms.MenuItem[] { new System.Windows.Forms.MenuItem("Configuratie", new EventHandler(contectMenuClick)) }
+                new System.Windows.Forms.MenuItem[] { new System.Windows.Forms.MenuItem("Configuratie", new EventHandler(contextMenuClick)) }
                 );
         }
 
@@ -32,7 +32,7 @@ namespace SyreRex
             this.Refresh();
         }
 
-        private void contectMenuClick(object sender, EventArgs e)
+        private void contextMenuClick(object sender, EventArgs e)
         {
             // An active document with no model gives an empty document version.
             string activeDocumentVersion = " - Documentversie " + SyreRexModule.CurrentInstance.WordApplicationViewModel.ActiveDocumentViewModel?.Version;

@@ -31,7 +31,7 @@ namespace SyreRex.Models
         /// </summary>
         public bool ContainsFile(string filePath)
         {
-            return GetBookmarkNames().Any(b => b == filePath);
+            return GetFilePaths().Any(path => path == filePath);
         }
 
         public bool Add(BelnonixFile calculationfile)
@@ -52,7 +52,7 @@ namespace SyreRex.Models
             return false;
         }
 
-        public List<string> GetBookmarkNames()
+        public List<string> GetFilePaths()
         {
             return _typedVariables.Where(x => x.Name.StartsWith(Consts.prefixForBookmarks)).Select(x => x.Value).ToList();
         }

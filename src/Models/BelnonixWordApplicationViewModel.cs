@@ -19,14 +19,14 @@ namespace SyreRex.Models
     public class BelnonixWordApplicationViewModel
     {
         private Word._Application _wordApplication;
-        private readonly Collection<BelnonixWordDocumentViewModel> _wordDcumentViewModels;
+        private readonly Collection<BelnonixWordDocumentViewModel> _wordDocumentViewModels;
         private RtfImportService _rtfImportService;
         private ApplicationConfigurationViewModel _applicationConfigurationViewModel;
 
         internal BelnonixWordApplicationViewModel(Word._Application wordapplication)
         {
             _wordApplication = wordapplication;
-            _wordDcumentViewModels = new Collection<BelnonixWordDocumentViewModel>();
+            _wordDocumentViewModels = new Collection<BelnonixWordDocumentViewModel>();
 
             InitializeServices();
 
@@ -34,7 +34,7 @@ namespace SyreRex.Models
             // Documents already open when the add-in starts get their view model here.
             foreach (Word.Document document in _wordApplication.Documents.OfType<Word.Document>())
             {
-                _wordDcumentViewModels.Add(new BelnonixWordDocumentViewModel(document));
+                _wordDocumentViewModels.Add(new BelnonixWordDocumentViewModel(document));
             }
 
             _applicationConfigurationViewModel = new ApplicationConfigurationViewModel(SyreRexModule.GetSettings());
@@ -59,7 +59,7 @@ namespace SyreRex.Models
         }
         public Collection<BelnonixWordDocumentViewModel> WordDocumentViewModels
         {
-            get { return _wordDcumentViewModels; }
+            get { return _wordDocumentViewModels; }
         }
 
         public BelnonixWordDocumentViewModel ActiveDocumentViewModel
@@ -68,7 +68,7 @@ namespace SyreRex.Models
             {
                 // Returns null with no open documents or no view models, so ActiveDocument is not
                 // read when Word has no document.
-                if (_wordApplication.Documents.Count == 0 || _wordDcumentViewModels.Count == 0)
+                if (_wordApplication.Documents.Count == 0 || _wordDocumentViewModels.Count == 0)
                 {
                     return null;
                 }
@@ -76,7 +76,7 @@ namespace SyreRex.Models
                 Word.Document activeWordDocument = _wordApplication.ActiveDocument;
                 // Matches on FullName, so a document saved under a new name has no view model
                 // until one is added for that name.
-                BelnonixWordDocumentViewModel belnonixworddocumentviewmodel = _wordDcumentViewModels.FirstOrDefault(x => x.Name == activeWordDocument.FullName);
+                BelnonixWordDocumentViewModel belnonixworddocumentviewmodel = _wordDocumentViewModels.FirstOrDefault(x => x.Name == activeWordDocument.FullName);
 
                 return belnonixworddocumentviewmodel;
             }
@@ -95,14 +95,14 @@ namespace SyreRex.Models
         {
             System.Collections.Generic.IEnumerable<Word.Document> openedword = _wordApplication.Documents.OfType<Word.Document>();
 
-            BelnonixWordDocumentViewModel documentviewmodel = _wordDcumentViewModels.FirstOrDefault(d => d.Name == document.FullName);
+            BelnonixWordDocumentViewModel documentviewmodel = _wordDocumentViewModels.FirstOrDefault(d => d.Name == document.FullName);
 
 			if (documentviewmodel != null)
 			{
                 
 				documentviewmodel.BelnonixFiles.Clear();
 
-				_wordDcumentViewModels.Remove(documentviewmodel);
+				_wordDocumentViewModels.Remove(documentviewmodel);
 
 				Marshal.ReleaseComObject(documentviewmodel.Document);
 			}
@@ -119,7 +119,7 @@ namespace SyreRex.Models
             System.Collections.Generic.IEnumerable<Word.Document> openedWordDocuments = _wordApplication.Documents.OfType<Word.Document>();
             System.Collections.Generic.List<BelnonixWordDocumentViewModel> documentToRemove = new System.Collections.Generic.List<BelnonixWordDocumentViewModel>();
 
-            foreach (BelnonixWordDocumentViewModel documentViewModel in _wordDcumentViewModels)
+            foreach (BelnonixWordDocumentViewModel documentViewModel in _wordDocumentViewModels)
             {
                 Word.Document document = openedWordDocuments?.FirstOrDefault(d => d.FullName == documentViewModel.Name);
 
@@ -131,7 +131,7 @@ namespace SyreRex.Models
 
             documentToRemove.ForEach(d =>
             {
-                _wordDcumentViewModels.Remove(d);
+                _wordDocumentViewModels.Remove(d);
                 Marshal.ReleaseComObject(d.Document);
             });
         }
