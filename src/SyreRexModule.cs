@@ -95,16 +95,16 @@ namespace SyreRex
                 {
                     var currentRange = WordApplicationViewModel.WordApplication.Selection.Range;
 
-                    BelnonixFile selectedUserfunction = WordApplicationViewModel.ActiveDocumentViewModel
+                    BelnonixFile selectedFile = WordApplicationViewModel.ActiveDocumentViewModel
                         ?.BelnonixFiles.SelectedItem;
                     
                     // No selected calculation file means there is nothing to deselect.
-                    if (selectedUserfunction == null) { return; }
+                    if (selectedFile == null) { return; }
 
-                    Bookmark ufBookmark = selectedUserfunction.BelnonixBookmark.Bookmark;
-                    if (ufBookmark == null || ufBookmark.Range == null) { return; }
+                    Bookmark fileBookmark = selectedFile.BelnonixBookmark.Bookmark;
+                    if (fileBookmark == null || fileBookmark.Range == null) { return; }
 
-                    var bookmarkRange = ufBookmark.Range;
+                    var bookmarkRange = fileBookmark.Range;
                     // The selection is kept only when neither its start nor its end matches the
                     // bookmark; moving just one end still keeps the file selected.
                     if (currentRange.Start != bookmarkRange.Start &&
@@ -230,7 +230,7 @@ namespace SyreRex
 
                 // One WordSaveHandler is kept, so the unsubscribe branch detaches from the instance
                 // the handlers were attached to.
-                var tData = _wordSaveHandler ?? (_wordSaveHandler = new WordSaveHandler(WordApplication.Application));
+                var wordSaveHandler = _wordSaveHandler ?? (_wordSaveHandler = new WordSaveHandler(WordApplication.Application));
 
                 // Every handler is attached here and detached in the else branch; adding a handler
                 // to only one branch leaves it firing after stop, or attaches it twice on restart.
@@ -245,9 +245,9 @@ namespace SyreRex
                     adxWordEvents.DocumentBeforeClose += AdxWordEvents_DocumentBeforeClose;
                     adxWordEvents.WindowSelectionChange += _wordEvents_WindowSelectionChange;
 
-                    tData.AfterAutoSaveEvent += wsh_AfterAutoSaveEvent;
-                    tData.AfterSaveEvent += wsh_AfterSaveEvent;
-                    tData.AfterUiSaveEvent += wsh_AfterUiSaveEvent;
+                    wordSaveHandler.AfterAutoSaveEvent += wsh_AfterAutoSaveEvent;
+                    wordSaveHandler.AfterSaveEvent += wsh_AfterSaveEvent;
+                    wordSaveHandler.AfterUiSaveEvent += wsh_AfterUiSaveEvent;
                     adxTaskPanesCollection.ShowTaskPane();
                 }
                 else
@@ -265,9 +265,9 @@ namespace SyreRex
                     adxWordEvents.DocumentBeforeClose -= AdxWordEvents_DocumentBeforeClose;
                     adxWordEvents.WindowSelectionChange -= _wordEvents_WindowSelectionChange;
 
-                    tData.AfterAutoSaveEvent -= wsh_AfterAutoSaveEvent;
-                    tData.AfterSaveEvent -= wsh_AfterSaveEvent;
-                    tData.AfterUiSaveEvent -= wsh_AfterUiSaveEvent;
+                    wordSaveHandler.AfterAutoSaveEvent -= wsh_AfterAutoSaveEvent;
+                    wordSaveHandler.AfterSaveEvent -= wsh_AfterSaveEvent;
+                    wordSaveHandler.AfterUiSaveEvent -= wsh_AfterUiSaveEvent;
                 }
                 RefreshTaskPane();
             }

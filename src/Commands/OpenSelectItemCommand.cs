@@ -21,8 +21,8 @@ namespace SyreRex.Commands
             Initialize();
 
             // Chosen item goes to the callback first and only then is the window closed.
-            DelegateCommand td = new DelegateCommand((object x) => { SelectCallback.Invoke(Model.SelectedItem); Window.Close (); });
-            Model.SelectCallback = td;
+            DelegateCommand selectCommand = new DelegateCommand((object x) => { SelectCallback.Invoke(Model.SelectedItem); Window.Close (); });
+            Model.SelectCallback = selectCommand;
 
             // Show window.
             Window.ShowDialog();

@@ -39,7 +39,7 @@ namespace SyreRex.Models
             bool? result = dlg.ShowDialog();
 
             // Cancel leaves the current location unchanged.
-            if (result == true && result != null)
+            if (result == true)
                 FileLocation = dlg.FileName;
         }
 
@@ -75,19 +75,19 @@ namespace SyreRex.Models
 
                     // The variable name is read from the old bookmark before it is replaced, so
                     // UpdateVariable can find the entry stored under that name.
-                    var vname = _belnonixFile.BelnonixBookmark.Variable.Name;
+                    var oldVariableName = _belnonixFile.BelnonixBookmark.Variable.Name;
 
                     // The new bookmark name is derived from the new path and takes a duplicate of
                     // the old range. The old bookmark is deleted only after that, so its range is
                     // still readable when copied. The Word bookmark is then made at that range
                     // under the new name, as for a new file. A file without a Word bookmark or
                     // range keeps none and only has its variable renamed.
-                    var t = new BelnonixBookmark(BelnonixBookmark.CreateValidBookMarkName(value), _belnonixFile.BelnonixBookmark.Range?.Duplicate);
+                    var newBookmark = new BelnonixBookmark(BelnonixBookmark.CreateValidBookMarkName(value), _belnonixFile.BelnonixBookmark.Range?.Duplicate);
                     _belnonixFile.BelnonixBookmark.Bookmark?.Delete();
-                    _belnonixFile.BelnonixBookmark = t;
+                    _belnonixFile.BelnonixBookmark = newBookmark;
                     GetWordApplicationViewModel().ActiveDocumentViewModel.BelnonixFiles.AddBookmark(_belnonixFile);
 
-                    GetWordApplicationViewModel().ActiveDocumentViewModel.BelnonixFiles.UpdateVariable(_belnonixFile, vname);
+                    GetWordApplicationViewModel().ActiveDocumentViewModel.BelnonixFiles.UpdateVariable(_belnonixFile, oldVariableName);
 
                     _fileLocation = value;
                     NotifyOfPropertyChange(nameof(FileLocation));
@@ -184,8 +184,7 @@ namespace SyreRex.Models
             // or range is attached yet.
             if (belnonixbookmark == null)
             {
-                var b = new BelnonixBookmark(filePath);
-                _belnonixBookmark = b;
+                _belnonixBookmark = new BelnonixBookmark(filePath);
             }
             else
                 _belnonixBookmark = belnonixbookmark;
@@ -245,7 +244,6 @@ namespace SyreRex.Models
                 {
                     _fileFullPath = value;
                     NotifyOfPropertyChange(nameof(FullPath));
-                    var directory = Directory;
                     _fileName = Path.GetFileNameWithoutExtension(_fileFullPath);
                     NotifyOfPropertyChange(nameof(FileName));
                     // A path without an extension keeps the previous extension.
@@ -367,11 +365,11 @@ namespace SyreRex.Models
         public void Edit(RtfImportService rtfimportservice)
         {
             // Files started from the construct extension get the extra /KENW switch.
-            var s = FileService.IsStartedFromConstructExtension(Extension) ? "/KENW " : "";
+            var constructSwitch = FileService.IsStartedFromConstructExtension(Extension) ? "/KENW " : "";
             // The output list is named after the file in the add-in temp folder, so two linked
             // files with the same name share this path.
-            var t = Path.Combine(FileService.GetTempPathWordAddIn(), FileName + ".out");
-            var startupArguments = $"/w /rtf {s}/i=\"{FullPath}\" /o=\"{t}\"";
+            var outputListPath = Path.Combine(FileService.GetTempPathWordAddIn(), FileName + ".out");
+            var startupArguments = $"/w /rtf {constructSwitch}/i=\"{FullPath}\" /o=\"{outputListPath}\"";
 
             var data = ApplicationsService.GetBelnonixApplication(FullPath);
             // A null result, meaning an unknown extension, takes the "cannot be found" branch,
@@ -382,9 +380,9 @@ namespace SyreRex.Models
                
                 StartingApplication(startupArguments, executionPath);
 
-                if (File.Exists(t))
+                if (File.Exists(outputListPath))
                 {
-                    var outputFiles = File.ReadAllLines(t).ToList();
+                    var outputFiles = File.ReadAllLines(outputListPath).ToList();
                     // Lines starting with "#", blank lines and paths that no longer exist are
                     // skipped. Each import returns the bookmark that the next import uses.
                     outputFiles.Where(line => !line.StartsWith("#") && !string.IsNullOrEmpty(line) && File.Exists(line)).ToList().ForEach(file =>
@@ -393,7 +391,7 @@ namespace SyreRex.Models
                     });
                     // Deleted afterwards so a stale list cannot be re-imported when the next run
                     // writes no output.
-                    File.Delete(t);
+                    File.Delete(outputListPath);
                 }
                 else
                 {
@@ -428,22 +426,22 @@ namespace SyreRex.Models
 
         public void DeleteText()
         {
-            var b = BelnonixBookmark.Bookmark;
-            if (b == null)
+            var bookmark = BelnonixBookmark.Bookmark;
+            if (bookmark == null)
                 return;
 
-            var e = b.Range;
-            if (e == null)
+            var range = bookmark.Range;
+            if (range == null)
                 return;
 
             // Missing arguments delete the whole bookmarked range.
             object missing = Type.Missing;
-            e.Delete(ref missing, ref missing);
+            range.Delete(ref missing, ref missing);
         }
 
         public bool Exists()
         {
-            if ((FullPath != null) && (!string.IsNullOrEmpty(FullPath) && File.Exists(FullPath)))
+            if (!string.IsNullOrEmpty(FullPath) && File.Exists(FullPath))
                 return true;
 
             return false;
@@ -556,8 +554,8 @@ namespace SyreRex.Models
         /// </summary>
         public static string CreateValidBookMarkName(string filepath)
         {
-            var ba = filepath.GetHashCode().ToString().Replace('-', 'm');
-            return $"{PrefixForBelnonixBookmarks}{ba}".ToLower();
+            var hash = filepath.GetHashCode().ToString().Replace('-', 'm');
+            return $"{PrefixForBelnonixBookmarks}{hash}".ToLower();
         }
     }
 }

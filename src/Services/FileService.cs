@@ -99,13 +99,13 @@ namespace SyreRex.Services
         {
             if (!string.IsNullOrEmpty(fileName))
             {
-                string sInvalidchars = new string(System.IO.Path.GetInvalidFileNameChars());
+                string invalidChars = new string(System.IO.Path.GetInvalidFileNameChars());
                 // The invalid characters are escaped so they form a character class; the resulting
                 // name may be empty.
-                Regex isRegExMatch = new Regex(string.Format("[{0}]", Regex.Escape(sInvalidchars)));
+                Regex invalidCharsRegex = new Regex(string.Format("[{0}]", Regex.Escape(invalidChars)));
 
                 // Replace all Chars it find with ""
-                fileName = isRegExMatch.Replace(fileName, "");
+                fileName = invalidCharsRegex.Replace(fileName, "");
                 return fileName;
             }
             return string.Empty;
@@ -124,8 +124,8 @@ namespace SyreRex.Services
 
         public static bool IsStartedFromConstructExtension(string extension)
         {                    
-            var etn = extension.Trim(new char[] { '.' });
-            if(etn == "crww" || etn == "cdlw")
+            var extensionWithoutDot = extension.Trim(new char[] { '.' });
+            if(extensionWithoutDot == "crww" || extensionWithoutDot == "cdlw")
             {
                 return true;
             }

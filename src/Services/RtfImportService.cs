@@ -18,9 +18,7 @@ namespace SyreRex.Services
 
         public void ImportFileAsRtf(BelnonixFile belnonixfile)
         {
-            _ = belnonixfile.FileName;
             string filepath = belnonixfile.FullPath;
-            var wordBookmarkname = belnonixfile.BelnonixBookmark.BookmarkName;
 
             RtfOutputService rtfOutputService = new RtfOutputService();
             var outputFile = rtfOutputService.CreateOutputFile(filepath);
@@ -54,12 +52,12 @@ namespace SyreRex.Services
             // with the text before the bookmark.
             tempRange.InsertParagraphBefore();
 
-            Microsoft.Office.Interop.Word.Paragraph test = paragraphs.Add(tempRange);
-            test.Range.InsertFile(filename, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
+            Microsoft.Office.Interop.Word.Paragraph paragraph = paragraphs.Add(tempRange);
+            paragraph.Range.InsertFile(filename, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
 
             // Deletion starts one character before the end of the inserted text, so the inserted
             // file's final paragraph mark is also removed together with the old contents.
-            start = test.Range.End - 1;
+            start = paragraph.Range.End - 1;
             end = bookmark.Range.End;
             Range deleteRange = doc.Range(ref start, ref end);
             deleteRange.Delete(System.Type.Missing, System.Type.Missing);
@@ -83,7 +81,6 @@ namespace SyreRex.Services
         {
             Microsoft.Office.Interop.Word._Application app = _belnonixWordApplicationViewModel.WordApplication;
 
-            string mark = bookmarkname;
             object start = bookmarkRange.Start;
             Microsoft.Office.Interop.Word.Range endFileRange = app.ActiveDocument.Content;
             // The distance from the range end to the document end stays the same across the
@@ -98,7 +95,7 @@ namespace SyreRex.Services
             // Create bookmark on the added contents
             object end = endFileRange.End - offset;
             Range range = ((_Document)app.ActiveDocument).Range(ref start, ref end);
-            return app.ActiveDocument.Bookmarks.Add(mark, range);
+            return app.ActiveDocument.Bookmarks.Add(bookmarkname, range);
         }
 
         /// <summary>

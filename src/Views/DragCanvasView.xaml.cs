@@ -53,11 +53,11 @@ namespace SyreRex.Views
 
             // Only the first dropped file is used; a drop without a "FileNameW" payload, such as
             // text, gives no name and links nothing.
-            string FileName = (e.Data.GetData("FileNameW") as string[])?.FirstOrDefault();
+            string fileName = (e.Data.GetData("FileNameW") as string[])?.FirstOrDefault();
 
             // Without an active document the drop is ignored but the outline is still hidden.
-            if (FileName != null)
-                GetWordApplicationViewModel().ActiveDocumentViewModel?.AddFile(FileName);
+            if (fileName != null)
+                GetWordApplicationViewModel().ActiveDocumentViewModel?.AddFile(fileName);
 
             _drag = false;
             SetBackToOriginalBrushes();

@@ -77,7 +77,6 @@ namespace SyreRex.Views
 
         private void CalculationFiles_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            sender.GetType();
             System.Collections.ObjectModel.ObservableCollection<BelnonixFile> fileList = sender as System.Collections.ObjectModel.ObservableCollection<BelnonixFile>;
             // A sender that is not the expected collection gives null, and null > 0 is false, so
             // the button disables.
@@ -157,13 +156,13 @@ namespace SyreRex.Views
 
             // Looks the program up again by extension instead of using the combo item, so the
             // current install state is checked.
-            ApplicationData application_data = ApplicationsService
+            ApplicationData applicationData = ApplicationsService
                 .GetBelnonixApplications()
                 .FirstOrDefault(ApplicationsService.ApplicationWithEqualFileExtension(request.Extension));
 
             // Starts only when the executable exists on disk and a document is active.
-            if (application_data?.IsReadyToStart() == true)
-                GetActiveDocumentViewModel()?.Start(application_data);
+            if (applicationData?.IsReadyToStart() == true)
+                GetActiveDocumentViewModel()?.Start(applicationData);
         }
 
         private void buttonBewerken_Click(object sender, RoutedEventArgs e)
