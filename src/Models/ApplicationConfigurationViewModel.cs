@@ -38,18 +38,18 @@ namespace SyreRex.Models
         {
             _settingsService = settings;
 
-            _belnonixWindowsApplicationXmlFilePath = Get("BelnonixXMLFilePathSetting");
-            _liggersConfigurationKey = Get("LiggersConfigurationKeySetting");
-            _balkroostersConfigurationKey = Get("BalkroostersConfigurationKeySetting");
-            _raamwerkenConfigurationKey = Get("RaamwerkenConfigurationKeySetting");
-            _verbindingenConfigurationKey = Get("VerbindingenConfigurationKeySetting");
-            _kolomwapeningConfigurationKey = Get("KolomwapeningConfigurationKeySetting");
-            _mnKappaConfigurationKey = Get("MnKappaConfigurationKeySetting");
-            _wapeningtabellenConfigurationKey = Get("WapeningstabellenConfigurationKeySetting");
-            _paalfunderingenConfigurationKey = Get("PaalfunderingenConfigurationKeySetting");
-            _damwandenConfigurationKey = Get("DamwandenConfigurationKeySetting");
-            _funderingenOpStaalConfigurationKey = Get("FunderingenOpStaalConfigurationKeySetting");
-            _constructConfigurationKey = Get("ConstructConfigurationKeySetting");
+            _belnonixWindowsApplicationXmlFilePath = Get(Consts.BelnonixXMLFilePathSetting);
+            _liggersConfigurationKey = Get(Consts.LiggersConfigurationKeySetting);
+            _balkroostersConfigurationKey = Get(Consts.BalkroostersConfigurationKeySetting);
+            _raamwerkenConfigurationKey = Get(Consts.RaamwerkenConfigurationKeySetting);
+            _verbindingenConfigurationKey = Get(Consts.VerbindingenConfigurationKeySetting);
+            _kolomwapeningConfigurationKey = Get(Consts.KolomwapeningConfigurationKeySetting);
+            _mnKappaConfigurationKey = Get(Consts.MnKappaConfigurationKeySetting);
+            _wapeningtabellenConfigurationKey = Get(Consts.WapeningstabellenConfigurationKeySetting);
+            _paalfunderingenConfigurationKey = Get(Consts.PaalfunderingenConfigurationKeySetting);
+            _damwandenConfigurationKey = Get(Consts.DamwandenConfigurationKeySetting);
+            _funderingenOpStaalConfigurationKey = Get(Consts.FunderingenOpStaalConfigurationKeySetting);
+            _constructConfigurationKey = Get(Consts.ConstructConfigurationKeySetting);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace SyreRex.Models
 
             // ShowDialog returns null or false when the user cancels, and the stored path is then
             // kept.
-            if (result == true && result != null)
+            if (result == true)
                 BelnonixWindowsApplicationXmlFilePath = dlg.FileName;
         }
 
@@ -81,18 +81,18 @@ namespace SyreRex.Models
         /// </summary>
         internal void SaveConfiguration()
         {
-            Set("BelnonixXMLFilePathSetting", _belnonixWindowsApplicationXmlFilePath);
-            Set("LiggersConfigurationKeySetting", _liggersConfigurationKey);
-            Set("BalkroostersConfigurationKeySetting", _balkroostersConfigurationKey);
-            Set("RaamwerkenConfigurationKeySetting", _raamwerkenConfigurationKey);
-            Set("VerbindingenConfigurationKeySetting", _verbindingenConfigurationKey);
-            Set("KolomwapeningConfigurationKeySetting", _kolomwapeningConfigurationKey);
-            Set("MnKappaConfigurationKeySetting", _mnKappaConfigurationKey);
-            Set("WapeningstabellenConfigurationKeySetting", _wapeningtabellenConfigurationKey);
-            Set("PaalfunderingenConfigurationKeySetting", _paalfunderingenConfigurationKey);
-            Set("DamwandenConfigurationKeySetting", _damwandenConfigurationKey);
-            Set("FunderingenOpStaalConfigurationKeySetting", _funderingenOpStaalConfigurationKey);
-            Set("ConstructConfigurationKeySetting", _constructConfigurationKey);
+            Set(Consts.BelnonixXMLFilePathSetting, _belnonixWindowsApplicationXmlFilePath);
+            Set(Consts.LiggersConfigurationKeySetting, _liggersConfigurationKey);
+            Set(Consts.BalkroostersConfigurationKeySetting, _balkroostersConfigurationKey);
+            Set(Consts.RaamwerkenConfigurationKeySetting, _raamwerkenConfigurationKey);
+            Set(Consts.VerbindingenConfigurationKeySetting, _verbindingenConfigurationKey);
+            Set(Consts.KolomwapeningConfigurationKeySetting, _kolomwapeningConfigurationKey);
+            Set(Consts.MnKappaConfigurationKeySetting, _mnKappaConfigurationKey);
+            Set(Consts.WapeningstabellenConfigurationKeySetting, _wapeningtabellenConfigurationKey);
+            Set(Consts.PaalfunderingenConfigurationKeySetting, _paalfunderingenConfigurationKey);
+            Set(Consts.DamwandenConfigurationKeySetting, _damwandenConfigurationKey);
+            Set(Consts.FunderingenOpStaalConfigurationKeySetting, _funderingenOpStaalConfigurationKey);
+            Set(Consts.ConstructConfigurationKeySetting, _constructConfigurationKey);
             // SetValue alone only stages values. Without Commit nothing is persisted.
             _settingsService.Commit();
 

@@ -91,7 +91,6 @@ namespace SyreRex.Services
             IEnumerable<Bookmark> bookmarks = GetBookmarks(HasWordAddInPrefix);            
             IEnumerable<DocVariable> variables = GetVariables(HasWordAddInPrefix);
 
-            _ = _belnonixWordDocument.Document;
             // Version fixes run before the loop because they may change the variables and
             // bookmarks read below.
             VersionFixer versionFixer = new VersionFixer(_belnonixWordDocument, variables.ToList(), bookmarks.ToList());
@@ -125,11 +124,11 @@ namespace SyreRex.Services
         private bool HasWordAddInPrefix(Bookmark b)
         {
             // The prefix compared is the lowercase "tw_", and the comparison is case-sensitive.
-            return b.Name.StartsWith("TW_".ToLower());
+            return b.Name.StartsWith(Consts.prefixForBookmarks);
         }
         private bool HasWordAddInPrefix(DocVariable v)
         {
-            return v.Name.StartsWith("TW_".ToLower());
+            return v.Name.StartsWith(Consts.prefixForBookmarks);
         }
 
         private IEnumerable<Bookmark> GetBookmarks(System.Func<Bookmark, bool> predicate)
