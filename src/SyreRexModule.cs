@@ -36,9 +36,7 @@ namespace SyreRex
             get 
             {
                 // Returns null when the host is not Word, so callers must only run under Word.
-                return !(HostApplication is WordApplication)
-                    ? null
-                    : HostApplication as WordApplication;
+                return HostApplication as WordApplication;
             }
         }
 
@@ -442,7 +440,7 @@ namespace SyreRex
             this.tabBelnonix.Controls.Add(this.groupStart);
             this.tabBelnonix.Controls.Add(this.groupBelnonixStructuralAnalysis);
             this.tabBelnonix.Id = "tabGrip_064a2446f9ef4504a43eb36a13c30899";
-            this.tabBelnonix.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.tabBelnonix.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
             // 
             // groupStart
             // 
@@ -450,7 +448,7 @@ namespace SyreRex
             this.groupStart.Controls.Add(this.adxBtn_Start);
             this.groupStart.Id = "adxRibbonGroup_9c112e34ea4046e4ac84b8b7248eae62";
             this.groupStart.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.groupStart.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.groupStart.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
             // 
             // adxBtn_Start
             // 
@@ -459,7 +457,7 @@ namespace SyreRex
             this.adxBtn_Start.Image = 15;
             this.adxBtn_Start.ImageList = this.imageListLarge;
             this.adxBtn_Start.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.adxBtn_Start.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.adxBtn_Start.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
             this.adxBtn_Start.Size = AddinExpress.MSO.ADXRibbonXControlSize.ADXRibbonXControlSizeLarge;
             this.adxBtn_Start.ToggleButton = true;
             this.adxBtn_Start.OnClick += new AddinExpress.MSO.ADXRibbonOnAction_EventHandler(this.adxBtnStart_OnClick);
@@ -490,7 +488,7 @@ namespace SyreRex
             this.groupBelnonixStructuralAnalysis.Caption = "Belnonix Structural Analysis";
             this.groupBelnonixStructuralAnalysis.Id = "adxRibbonGroup_6bcefbbb1cd84c2f9685bfc346e1986f";
             this.groupBelnonixStructuralAnalysis.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.groupBelnonixStructuralAnalysis.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.groupBelnonixStructuralAnalysis.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
             
             this.CreateRibbonImageList();
             this.InitApplicationButtons();
@@ -499,12 +497,12 @@ namespace SyreRex
             // adxRibbonButtonGroup1
             // 
             this.adxRibbonButtonGroup1.Id = "adxRibbonButtonGroup_ab376997e8514b33892c9f8af89d53a4";
-            this.adxRibbonButtonGroup1.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.adxRibbonButtonGroup1.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
             // 
             // adxRibbonSeparator1
             // 
             this.adxRibbonSeparator1.Id = "adxRibbonSeparator_668eab3af87347d09c81fa81586dae58";
-            this.adxRibbonSeparator1.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.adxRibbonSeparator1.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
 
             // 
             // groupHelp
@@ -515,7 +513,7 @@ namespace SyreRex
             this.groupHelp.Controls.Add(this._btnAbout);
             this.groupHelp.Id = "adxRibbonGroup_b8c44b12f1a54780ae27f42b032b8e34";
             this.groupHelp.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.groupHelp.Ribbons = ((AddinExpress.MSO.ADXRibbons)(1048576L));
+            this.groupHelp.Ribbons = AddinExpress.MSO.ADXRibbons.msrWordDocument;
             this.groupHelp.Visible = false;
             // 
             // adxTaskPanesManager
@@ -663,11 +661,11 @@ namespace SyreRex
             // Only indexes 0..14 have a glyph, matching the fifteen icons built by
             // CreateRibbonImageList; index 15 or more leaves the button without a glyph, and a
             // negative index would throw.
-            if (buttonImageId < 15)
+            if (buttonImageId < _iconList.Length)
                 registerButton.Glyph = _iconList[buttonImageId];
 
             registerButton.ImageTransparentColor = Color.Transparent;
-            registerButton.Ribbons = (ADXRibbons)1048576L;
+            registerButton.Ribbons = ADXRibbons.msrWordDocument;
             registerButton.Size = ADXRibbonXControlSize.ADXRibbonXControlSizeLarge;
             registerButton.Tag = buttonTagId;
             // Buttons start disabled and are enabled only by ChangeStateWordAddInApplication.

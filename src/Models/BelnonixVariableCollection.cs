@@ -91,7 +91,7 @@ namespace SyreRex.Models
 
             if (VersionExists())
             {
-                version = _typedVariables.Where(x => x.Name.StartsWith(Consts.Version)).Select(x => x.Value).ToList()[0].ToString();
+                version = _typedVariables.Where(x => x.Name.StartsWith(Consts.Version)).Select(x => x.Value).ToList()[0];
                 return version;
             }
             return version;

@@ -42,7 +42,7 @@ namespace SyreRex.Services
         private Bookmark ReplaceBookmarkContents(Bookmark bookmark, string filename)
         {
             // Replace existing bookmark
-            _Document doc = (_Document) _belnonixWordApplicationViewModel.WordApplication.ActiveDocument;
+            _Document doc = _belnonixWordApplicationViewModel.WordApplication.ActiveDocument;
             Microsoft.Office.Interop.Word.Paragraphs paragraphs = doc.Content.Paragraphs;
 
             object start = bookmark.Range.Start;
@@ -94,7 +94,7 @@ namespace SyreRex.Services
 
             // Create bookmark on the added contents
             object end = endFileRange.End - offset;
-            Range range = ((_Document)app.ActiveDocument).Range(ref start, ref end);
+            Range range = app.ActiveDocument.Range(ref start, ref end);
             return app.ActiveDocument.Bookmarks.Add(bookmarkname, range);
         }
 

@@ -15,7 +15,7 @@ namespace SyreRex.Services
             // padded to two digits, so "3.5" shows as "3.05".
             Version v = new Version(version);
             string digits = v.Minor.ToString();
-            if(v.Minor.ToString().ToCharArray().Length == 1)
+            if(digits.Length == 1)
             {
                 digits = "0" + digits;
             }
