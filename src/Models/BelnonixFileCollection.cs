@@ -45,8 +45,7 @@ namespace SyreRex.Models
 
         public bool Contains(BelnonixFile belnonixfile)
         {
-            bool containsBelnonixfile = CalculationFiles.Any(f => f.BelnonixBookmark.BookmarkName == belnonixfile.BelnonixBookmark.BookmarkName);
-            return containsBelnonixfile;
+            return CalculationFiles.Any(f => f.BelnonixBookmark.BookmarkName == belnonixfile.BelnonixBookmark.BookmarkName);
         }
 
         #region Methods
@@ -219,7 +218,7 @@ namespace SyreRex.Models
                         _selectedItem.Selected = true;
                     }
 
-                    NotifyOfPropertyChange("SelectedItem");
+                    NotifyOfPropertyChange(nameof(SelectedItem));
 
                 }
 
@@ -231,8 +230,7 @@ namespace SyreRex.Models
 
         public BelnonixFile GetBelnonixFile(string bookmarkname)
         {
-            BelnonixFile belnonixfile = _calculationFiles.FirstOrDefault(f => f.BelnonixBookmark.BookmarkName == bookmarkname);
-            return belnonixfile;
+            return _calculationFiles.FirstOrDefault(f => f.BelnonixBookmark.BookmarkName == bookmarkname);
         }
 
         public IEnumerable<BelnonixFile> GetTemporaryFiles()

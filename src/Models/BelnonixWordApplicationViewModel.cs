@@ -76,9 +76,7 @@ namespace SyreRex.Models
                 Word.Document activeWordDocument = _wordApplication.ActiveDocument;
                 // Matches on FullName, so a document saved under a new name has no view model
                 // until one is added for that name.
-                BelnonixWordDocumentViewModel belnonixworddocumentviewmodel = _wordDocumentViewModels.FirstOrDefault(x => x.Name == activeWordDocument.FullName);
-
-                return belnonixworddocumentviewmodel;
+                return _wordDocumentViewModels.FirstOrDefault(x => x.Name == activeWordDocument.FullName);
             }
         }
 
@@ -93,8 +91,6 @@ namespace SyreRex.Models
         /// </summary>
         public void RemoveClosingDocumentViewModels(Word.Document document)
         {
-            System.Collections.Generic.IEnumerable<Word.Document> openedword = _wordApplication.Documents.OfType<Word.Document>();
-
             BelnonixWordDocumentViewModel documentviewmodel = _wordDocumentViewModels.FirstOrDefault(d => d.Name == document.FullName);
 
 			if (documentviewmodel != null)

@@ -16,7 +16,6 @@ namespace SyreRex.Services
         public string CreateOutputFile(string filepath)
         {
             _rtfOutputFile = string.Empty;
-            var apps = ApplicationsService.GetBelnonixApplications();
             var application = ApplicationsService.GetBelnonixApplication(filepath);
             if (application?.IsReadyToStart() == true)
             {
