@@ -188,13 +188,13 @@ namespace SyreRex.Models
 
                 Bookmark bookmark = file.BelnonixBookmark.Bookmark;
                 object start = bookmark.Range.Start;
-                Range header = ((_Document)Document).Range(ref start, ref start);
+                Range header = Document.Range(ref start, ref start);
                 header.InsertBefore(file + "\r");
                 header.Style = style.Name;
 
                 object fileStart = header.End;
                 object fileEnd = bookmark.Range.End;
-                Bookmark fileBookmark = Document.Bookmarks.Add(bookmark.Name, ((_Document)Document).Range(ref fileStart, ref fileEnd));
+                Bookmark fileBookmark = Document.Bookmarks.Add(bookmark.Name, Document.Range(ref fileStart, ref fileEnd));
                 file.BelnonixBookmark = new BelnonixBookmark(fileBookmark) { Variable = file.BelnonixBookmark.Variable };
             }).Execute();
         }

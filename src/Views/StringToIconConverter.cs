@@ -77,9 +77,9 @@ namespace SyreRex.Views
         {
             // Unlike the extension converter, names are matched exactly and case-sensitively; a
             // non-string value gets the unknown icon.
-            if (value is String ApplicationName)
+            if (value is String applicationName)
             {
-                switch (ApplicationName)
+                switch (applicationName)
                 {
                     // Both the short and the "Construct" prefixed names map to the same icon.
                     case "Raamwerken":
